@@ -1,0 +1,31 @@
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.ApplicationServices.Core;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.AutoCAD.Runtime;
+
+namespace MagiSN
+{
+	public class EditorReactor
+	{
+		public EditorReactor()
+		{
+			// Hooks drawings already open now; DocumentCreated below covers those opened later, so
+			// every drawing gets the command-start handler.
+			DocumentCollection documentManager = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager;
+			foreach(Document doc in documentManager)
+			{
+				doc.CommandWillStart += new CommandEventHandler(OnCommandWillStart);
+			}
+			documentManager.DocumentCreated += new DocumentCollectionEventHandler(OnDocCreated);
+		}
+		
+		private void OnDocCreated(object sender, DocumentCollectionEventArgs e)
+		{
+			e.Document.CommandWillStart += new CommandEventHandler(OnCommandWillStart);
+		}
+		
+		private void OnCommandWillStart(object sender, CommandEventArgs e)
+		{
+		}
+	}
+}
