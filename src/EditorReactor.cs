@@ -25,6 +25,7 @@ namespace MagiSN
 		
 		private void OnCommandWillStart(object sender, CommandEventArgs e)
 		{
+			Globals.Telemetry.AddCommand(e.GlobalCommandName);
 		}
 	}
 }
