@@ -3,7 +3,6 @@ using System.IO;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.ApplicationServices.Core;
 using MAGICOMSRVLib;
-using MagiSN;
 using RunningObjectTable;
 
 /// <summary>
