@@ -13,10 +13,10 @@ namespace MagiSN
 		private static readonly Registry registry = new Registry();
 		private static readonly Telemetry telemetry = new Telemetry();
 		/// <summary>
-		/// Null when the running object is not a MagiCAD; AddCommand and GetAppMarketArea return
-		/// early in that case.
+		/// Null when the COM server is not running or the running object is not a MagiCAD;
+		/// AddCommand and GetAppMarketArea return early in that case.
 		/// </summary>
-		private static readonly MagiCAD magiCom = Marshal.GetActiveObject("MagiComSrv.MagiCAD") as MagiCAD;
+		private static readonly MagiCAD magiCom = GetMagiCom();
 
 		public static Registry Registry
 		{
@@ -31,6 +31,18 @@ namespace MagiSN
 		public static MagiCAD MagiCom
 		{
 			get { return magiCom; }
+		}
+
+		private static MagiCAD GetMagiCom()
+		{
+			try
+			{
+				return Marshal.GetActiveObject("MagiComSrv.MagiCAD") as MagiCAD;
+			}
+			catch(COMException)
+			{
+				return null;
+			}
 		}
 	}
 }

@@ -97,3 +97,33 @@ public class TelemetryTests
 		}
 	}
 }
+
+public class LoadTests
+{
+	/// <summary>
+	/// Loads the plug-in in a domain of its own, where no COM server runs.
+	/// </summary>
+	[Fact]
+	public void PluginLoadsAndReportsNothingWithoutComServer()
+	{
+		AppDomain domain = AppDomain.CreateDomain("NoComServer", null, AppDomain.CurrentDomain.SetupInformation);
+		try
+		{
+			domain.DoCallBack(LoadWithoutComServer);
+		}
+		finally
+		{
+			AppDomain.Unload(domain);
+		}
+	}
+
+	private static void LoadWithoutComServer()
+	{
+		RunningObjects.Register("Other", new object());
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		new Main().Initialize();
+		Application.DocumentManager.Open().StartCommand("LINE");
+		Assert.Equal("", output.ToString());
+	}
+}
