@@ -55,7 +55,7 @@ namespace MagiSN
 		/// <param name="defValue">The default value if entry not found.</param>
 		public int GetInt(string keyName, string valueName, int defValue)
 		{
-			return (int) GetObject(keyName, valueName, (object) defValue);
+			return GetObject(keyName, valueName, (object) defValue) as int? ?? defValue;
 		}
 		
 		/// <summary>
