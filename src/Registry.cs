@@ -55,7 +55,7 @@ namespace MagiSN
 		/// <param name="defValue">The default value if entry not found.</param>
 		public int GetInt(string keyName, string valueName, int defValue)
 		{
-			return GetObject(keyName, valueName, (object) defValue) as int? ?? defValue;
+			return GetObject(keyName, valueName, defValue) as int? ?? defValue;
 		}
 		
 		/// <summary>
@@ -67,7 +67,7 @@ namespace MagiSN
 		/// <param name="value">The value to be set.</param>
 		public bool SetInt(string keyName, string valueName, int value)
 		{
-			return SetObject(keyName, valueName, (object) value);
+			return SetObject(keyName, valueName, value);
 		}
 		
 		/// <summary>
