@@ -13,14 +13,14 @@ namespace MagiSN
 			DocumentCollection documentManager = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager;
 			foreach(Document doc in documentManager)
 			{
-				doc.CommandWillStart += new CommandEventHandler(OnCommandWillStart);
+				doc.CommandWillStart += OnCommandWillStart;
 			}
-			documentManager.DocumentCreated += new DocumentCollectionEventHandler(OnDocCreated);
+			documentManager.DocumentCreated += OnDocCreated;
 		}
 		
 		private void OnDocCreated(object sender, DocumentCollectionEventArgs e)
 		{
-			e.Document.CommandWillStart += new CommandEventHandler(OnCommandWillStart);
+			e.Document.CommandWillStart += OnCommandWillStart;
 		}
 		
 		private void OnCommandWillStart(object sender, CommandEventArgs e)
