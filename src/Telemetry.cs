@@ -15,11 +15,10 @@ namespace MagiSN
 		
 		public void Initialize()
 		{
-			Server server = Server.ServerPair;
 			// Sending is switched by TelemetryEnabled under the user MagiCAD key, on when the
 			// value is absent.
 			telemetryClient = MagiTelemetryClient.CreateClient(
-				"YOUR-TELEMETRY-APP-ID", server,
+				"YOUR-TELEMETRY-APP-ID", Server.ServerPair,
 				MagiTelemetryEnabler.FromRegistry(
 					Globals.Registry.GetAppKeyName("HKEY_CURRENT_USER", "MagiCAD"),
 					"TelemetryEnabled", true));
